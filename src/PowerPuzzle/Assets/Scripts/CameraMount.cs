@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class CameraMount : MonoBehaviour
+{
+    [SerializeField] private Vector3 cameraLocation;
+    [SerializeField] private Vector3 cameraRotation;
+    [SerializeField] private GameObject heldCamera;
+
+    private Quaternion currentRotation;
+
+    private void Update()
+    {
+        heldCamera.transform.position = transform.position + cameraLocation;
+        currentRotation.eulerAngles = cameraRotation;
+        heldCamera.transform.rotation = currentRotation;
+    }
+
+    public void MountCamera(GameObject camera)
+    {
+        heldCamera = camera;
+    }
+
+    public GameObject TakeCamera()
+    {
+        GameObject n_camera = heldCamera;
+        heldCamera = null;
+        return n_camera;
+    }
+
+    public bool HasCamera()
+    {
+        if (heldCamera is null)
+            return false;
+        return true;
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class DataDisk : MonoBehaviour
+{
+    
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}

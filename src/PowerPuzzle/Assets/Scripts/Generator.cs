@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class Generator : MonoBehaviour
+{
+    [SerializeField] private Vector3 batteryLocation;
+    [SerializeField] private GameObject heldBattery;
+    [SerializeField] private PowerController powerController;
+
+    private void Update()
+    {
+        heldBattery.transform.position = transform.position + batteryLocation;
+        heldBattery.transform.rotation = Quaternion.identity;
+    }
+
+    public void InsertBattery(GameObject battery)
+    {
+        heldBattery = battery;
+        heldBattery.tag = "CantGrab";
+        powerController.AddPower();
+    }
+
+    public GameObject TakeBattery()
+    {
+        powerController.RemovePower();
+        heldBattery.tag = "Untagged";
+        GameObject n_battery = heldBattery;
+        heldBattery = null;
+        return n_battery;
+    }
+
+    public bool HasBattery()
+    {
+        if (heldBattery is null)
+            return false;
+        return true;
+    }
+}
