@@ -295,7 +295,7 @@ public class RobotObjectDetector : MonoBehaviour
             interactableObject = null;
         }
 
-        if (detectedObject.TryGetComponent<Smashable>(out Smashable smash))
+        if (other.TryGetComponent<Smashable>(out Smashable smash))
         {
             smashableObject = null;
         }
