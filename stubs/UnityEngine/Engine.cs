@@ -33,6 +33,7 @@ namespace UnityEngine
         {
             objects.Where(g => g.sceneHandle != Persistent).ToList().ForEach(Remove);
             ActiveScene = index;
+            reported.Clear();
             if (scenes.TryGetValue(index, out Action build))
                 build();
             else
@@ -88,7 +89,7 @@ namespace UnityEngine
             pending.Clear();
         }
 
-        // As Unity's player does, an exception from a script is reported once and the frame goes on.
+        // As Unity's player does, an exception from a script is reported (once a scene here) and the frame goes on.
         private static void Call(Component component, string callback, params object[] args)
         {
             MethodInfo method = component.GetType().GetMethod(callback, Members);

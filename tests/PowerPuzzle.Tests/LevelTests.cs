@@ -9,10 +9,12 @@ using Xunit;
 public class LevelTests
 {
     private readonly StringWriter speaker = new StringWriter();
+    private readonly StringWriter errors = new StringWriter();
 
     public LevelTests()
     {
         Console.SetOut(speaker);
+        Console.SetError(errors);
         Program.Start();
     }
 
@@ -77,6 +79,7 @@ public class LevelTests
         Assert.Equal("4.00 1.00 2.00", At("Battery"));
         Assert.Contains("held: Battery | grab button: Drop Item", Play("click interact"));
         Assert.Contains("power: full, empty, empty", Program.Screen());
+        Assert.DoesNotContain("Generator.Update", errors.ToString());
     }
 
     [Fact]
@@ -84,6 +87,8 @@ public class LevelTests
     {
         Assert.Contains("power: full, full, empty", Play("touch PowerButton", "click interact"));
         Assert.Contains("power: full, empty, empty", Play("click interact"));
+        Assert.Contains("power: empty, empty, empty | rooms: green, green, red | cameras: green, yellow, red | lights: on, on, off",
+            Play("click interact", "click room 1", "click interact"));
     }
 
     [Fact]
@@ -98,7 +103,7 @@ public class LevelTests
     {
         Assert.Contains("power: empty, empty, empty | rooms: green, green, red", Play("click room 1", "click room 2"));
         Play("touch Battery", "click grab", "touch Generator", "click use", "click room 2");
-        Assert.Contains("power: empty, empty, empty | rooms: green, green, green | cameras: red, green, yellow | lights: off, on, on | showing camera: 1",
+        Assert.Contains("power: empty, empty, empty | rooms: red, green, green | cameras: red, green, yellow | lights: off, on, on | showing camera: 1",
             Play("click interact"));
     }
 
@@ -129,6 +134,7 @@ public class LevelTests
         Assert.Equal(-0.5f, camera.forward.y, 3);
         Assert.Equal(-0.866f, camera.forward.z, 3);
         Assert.Contains("held: Portable Camera", Play("click interact"));
+        Assert.DoesNotContain("CameraMount.Update", errors.ToString());
     }
 
     [Fact]

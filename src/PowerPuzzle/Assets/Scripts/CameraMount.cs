@@ -10,6 +10,8 @@ public class CameraMount : MonoBehaviour
 
     private void Update()
     {
+        if (heldCamera == null)
+            return;
         heldCamera.transform.position = transform.position + cameraLocation;
         currentRotation.eulerAngles = cameraRotation;
         heldCamera.transform.rotation = currentRotation;

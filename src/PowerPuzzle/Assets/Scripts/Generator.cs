@@ -8,6 +8,8 @@ public class Generator : MonoBehaviour
 
     private void Update()
     {
+        if (heldBattery == null)
+            return;
         heldBattery.transform.position = transform.position + batteryLocation;
         heldBattery.transform.rotation = Quaternion.identity;
     }

@@ -69,13 +69,14 @@ public class PowerController : MonoBehaviour
 
     private void CheckPower()
     {
-        if (powerAvailable <= 0)
+        if (powerAvailable < 0)
         {
             for (int i = 0; i < poweredRooms.Length; i++)
             {
                 if (poweredRooms[i])
                 {
                     poweredRooms[i] = false;
+                    powerButtons[i].PowerOff();
                     UpdateLights(i);
                     break;
                 }
