@@ -24,9 +24,9 @@ public class CameraMount : MonoBehaviour
 
     public GameObject TakeCamera()
     {
-        GameObject n_camera = heldCamera;
+        GameObject camera = heldCamera;
         heldCamera = null;
-        return n_camera;
+        return camera;
     }
 
     public bool HasCamera()

@@ -25,9 +25,9 @@ public class Generator : MonoBehaviour
     {
         powerController.RemovePower();
         heldBattery.tag = "Untagged";
-        GameObject n_battery = heldBattery;
+        GameObject battery = heldBattery;
         heldBattery = null;
-        return n_battery;
+        return battery;
     }
 
     public bool HasBattery()
