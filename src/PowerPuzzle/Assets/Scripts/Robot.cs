@@ -100,7 +100,7 @@ public class Robot : MonoBehaviour
         }
         else
         {
-            var obj = heldObject.gameObject;
+            var obj = heldObject;
             heldObject = null;
             obj.transform.position = new Vector3(transform.position.x + transform.forward.x * deltaHorizontal, transform.position.y + deltaVertical + 0.25f, transform.position.z + transform.forward.z * deltaHorizontal);
         }
@@ -129,13 +129,13 @@ public class Robot : MonoBehaviour
     {
         if (heldObject is null)
         {
-            heldItemText.GetComponent<TextMeshProUGUI>().text = "None";
-            grabButtonText.GetComponent<TextMeshProUGUI>().text = "Grab Item";
+            heldItemText.text = "None";
+            grabButtonText.text = "Grab Item";
         }
         else
         {
-            heldItemText.GetComponent<TextMeshProUGUI>().text = heldObject.GetComponent<Carryable>().GetName();
-            grabButtonText.GetComponent<TextMeshProUGUI>().text = "Drop Item";
+            heldItemText.text = heldObject.GetComponent<Carryable>().GetName();
+            grabButtonText.text = "Drop Item";
         }
     }
 }
